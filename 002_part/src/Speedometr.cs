@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnitySampleAssets.Vehicles.Car;
+
+public class Speedometr : MonoBehaviour {
+	
+	public float currentSpeed;
+	public float topSpeed = 150f;
+	
+	Image image;
+	
+	public int minAnglePointer = -90;
+	public int maxAnglePointer = 180;
+	
+	CarController playerCar;
+
+	void Start () {
+		image = GetComponent<Image>();
+		playerCar = GameObject.FindGameObjectWithTag("Player").GetComponent<CarController>();
+	}
+	
+	void Update () {
+		currentSpeed = playerCar.CurrentSpeed;
+	
+		// Reverse speed uses its magnitude. Lerp clamps, so speeds above topSpeed pin the needle.
+		// Example: 75 of 150 gives rate 0.5 and angle 45.
+		float rate = currentSpeed / topSpeed;
+	
+		float angle;
+		
+		if (currentSpeed >= 0){
+			angle = Mathf.Lerp(minAnglePointer, maxAnglePointer, rate);
+		} else {
+			angle = Mathf.Lerp(minAnglePointer, maxAnglePointer, -rate);
+		}
+		
+		image.transform.rotation = Quaternion.Euler(0f, 0f, angle);
+	}
+}
