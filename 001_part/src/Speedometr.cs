@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class Speedometr : MonoBehaviour
+public partial class Speedometr : MonoBehaviour
 {
     public Texture2D speedOMeterDial;
     public Texture2D speedOMeterPointer;

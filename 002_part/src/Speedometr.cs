@@ -2,15 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnitySampleAssets.Vehicles.Car;
 
-public class Speedometr : MonoBehaviour {
-	
-	public float currentSpeed;
-	public float topSpeed = 150f;
+public partial class Speedometr : MonoBehaviour {
 	
 	Image image;
-	
-	public int minAnglePointer = -90;
-	public int maxAnglePointer = 180;
 	
 	CarController playerCar;
 
