@@ -50,6 +50,7 @@ public class GameController : MonoBehaviour {
 	void Start () {
 		playerCarT = playerCar.transform;
 		initDistance = playerCar.transform.position.z;
+		InvokeRepeating("Build", 1, 1);
 	}
 
 	void LoadCar () {	

@@ -81,6 +81,9 @@ public class GarageController : MonoBehaviour {
 	}
 
 	public void OnBtnShowRewardedVideo() {
+		if (!AdsManager.Instance.ShowRewardedVideo(FreeCoinsReward)) {
+			guiController.ShowDialogNoVideo();
+		}
 	}
 
 	public void OnBtnSelect () {
