@@ -133,12 +133,11 @@ public static class Program {
 		garage.AddComponent<PlayerMoney>();
 		gui.moneyTxt = UI("Money", "").GetComponent<Text>();
 		g.cars = Enumerable.Range(0, 3).Select(i => UI("Car" + i)).ToArray();
-		for (int i = 1; i < 3; i++) {
+		for (int i = 0; i < 3; i++) {
 			CarLocked car = g.cars[i].AddComponent<CarLocked>();
-			car.carLocked = true;
+			car.carLocked = i > 0;
 			car.carPrice = i * 1000;
 		}
-		g.cars[0].AddComponent<CarLocked>();
 		gui.lockIcon = UI("LockIcon");
 		gui.priceLbl = Make("PriceLbl", UI("PriceFrame"), "");
 		gui.buyBtn = UI("BuyBtn", "buy");
