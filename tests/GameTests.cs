@@ -168,6 +168,9 @@ public class GameTests {
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("SelectControls", screen);
 		Assert.DoesNotContain("ControlType", screen);
+		screen = Run("key Escape", "key Escape");
+		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("SelectControls", screen);
 		Run("SelectControls OnSelectControls 2", "SelectControls OnSelectControls 7");
 		Assert.Equal(0, PlayerPrefs.GetInt("ControlType"));
 		PlayerPrefs.SetInt("ControlType", 2);

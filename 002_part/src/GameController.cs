@@ -35,7 +35,8 @@ public class GameController : MonoBehaviour {
 
 	/// <summary>
 	/// The car must be spawned before SetControlType, which writes to its CarUserControl. -1 shows
-	/// the selector but does not unpause, so time is frozen until a scheme is chosen.
+	/// the selector but does not unpause, so time is frozen until a scheme is chosen, and Escape
+	/// does not pause until then.
 	/// </summary>
 	void Awake () {
 		money = GetComponent<PlayerMoney>();
@@ -94,7 +95,7 @@ public class GameController : MonoBehaviour {
 				Time.timeScale -= Time.deltaTime;
 			}
 
-		} else if (Input.GetKeyDown(KeyCode.Escape)) {
+		} else if (controlType > -1 && Input.GetKeyDown(KeyCode.Escape)) {
 			SetPause();
 		}
 		
