@@ -22,9 +22,11 @@ public class GUIController : MonoBehaviour {
 
 	Text moneyTxt;
 	Text distanceTxt;
+	Color moneyColor;
 
 	void Awake () {
 		moneyTxt = money.GetComponent<Text>();
+		moneyColor = moneyTxt.color;
 		distanceTxt = distance.GetComponent<Text>();
 	}
 
@@ -106,11 +108,9 @@ public class GUIController : MonoBehaviour {
 	}
 
 	IEnumerator ChangeColor(Color clr) {
-		Color tmpColor = moneyTxt.color;
-		
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1f);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 
 	public void ShowDistance(string message) {

@@ -17,6 +17,11 @@ public class GarageGUIController : MonoBehaviour {
 	string prefacePrice = "price : ";
 
 	public Text moneyTxt;
+	Color moneyColor;
+
+	void Awake () {
+		moneyColor = moneyTxt.color;
+	}
 
 	/// <summary>
 	/// The selected label is hidden here; for unlocked cars CarSelected runs next and chooses
@@ -66,14 +71,12 @@ public class GarageGUIController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The color shows for one second, then goes back to the color the text had when the call was
-	/// made.
+	/// The color shows for one second, then goes back to the color the text had at start, so
+	/// overlapping calls do not keep the highlight.
 	/// </summary>
 	IEnumerator ChangeColor(Color clr) {
-		Color tmpColor = moneyTxt.color;
-		
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1f);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 }
