@@ -13,21 +13,21 @@ public partial class Speedometr : MonoBehaviour
     public virtual void OnGUI()
     {
         GUI.DrawTexture(new Rect(Screen.width - 300, Screen.height - 300, 300, 300), this.speedOMeterDial);
-        float f = this.currentSpeed / this.topSpeed;
-        float z;
+        float rate = this.currentSpeed / this.topSpeed;
+        float angle;
         if (!(this.currentSpeed < 0))
         {
-            // Lerp clamps f to 0..1, so speeds past topSpeed stop at max; 75 of 150 gives 45
+            // Lerp clamps rate to 0..1, so speeds past topSpeed stop at max; 75 of 150 gives 45
             // degrees.
-            z = Mathf.Lerp((float)this.minAnglePointer, (float)this.maxAnglePointer, f);
+            angle = Mathf.Lerp(this.minAnglePointer, this.maxAnglePointer, rate);
         }
         else
         {
-            // Negating f makes reverse speed move the pointer by its size.
-            z = Mathf.Lerp((float)this.minAnglePointer, (float)this.maxAnglePointer, -f);
+            // Negating rate makes reverse speed move the pointer by its size.
+            angle = Mathf.Lerp(this.minAnglePointer, this.maxAnglePointer, -rate);
         }
         // Only later draws rotate, so the dial stays upright.
-        GUIUtility.RotateAroundPivot(z, new Vector2(Screen.width - 150, Screen.height - 150));
+        GUIUtility.RotateAroundPivot(angle, new Vector2(Screen.width - 150, Screen.height - 150));
         GUI.DrawTexture(new Rect(Screen.width - 300, Screen.height - 300, 300, 300), this.speedOMeterPointer);
     }
     public virtual void Main()
