@@ -61,11 +61,11 @@ public class GarageController : MonoBehaviour {
 	/// This only opens a dialog; the price is taken in PlayerBuyCar.
 	/// </summary>
 	public void OnBtnBuy() {
-		int envelops = money.GetMoney();
+		int playerMoney = money.GetMoney();
 
 		int carPrice = cars[curCarIndex].GetComponent<CarLocked>().carPrice;
 
-		if (envelops >= carPrice){
+		if (playerMoney >= carPrice){
 			guiController.ShowDialogBuying();
 		} else {
 			guiController.ShowDialogNoMoney();
